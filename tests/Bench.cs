@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Ports;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -51,7 +52,7 @@ namespace winbootldr.Tests
             // The form writes its session log to the desktop folder.
             Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", this.Folder);
             this.socat = Start("socat", "pty,raw,echo=0,link=" + this.LoaderEnd + " pty,raw,echo=0,link=" + machineEnd);
-            while (!File.Exists(machineEnd))
+            for (int i = 0; i < 100 && !File.Exists(machineEnd); i++)
             {
                 Thread.Sleep(50);
             }
@@ -104,10 +105,10 @@ namespace winbootldr.Tests
         /// </summary>
         public byte[] Go()
         {
-            using (FileStream port = new FileStream(this.LoaderEnd, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1))
+            using (SerialPort port = new SerialPort(this.LoaderEnd) { ReadTimeout = 2000 })
             {
-                port.WriteByte((byte)'G');
-                port.Flush();
+                port.Open();
+                port.Write("G");
                 // The stand-in writes the image before it answers.
                 port.ReadByte();
             }
