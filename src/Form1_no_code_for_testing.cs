@@ -399,7 +399,6 @@ namespace winbootldr
                     catch (Exception err)
                     {
                         this.writeToDebugOutput("Exception while writing to log file: " + err.Message + "\r\n");
-                        return;
                     }
 
                     try
