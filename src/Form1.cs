@@ -37,19 +37,17 @@ namespace winbootldr
                 // turn bytes above 0x7F into '?'.
                 this.serialPort1.Encoding = System.Text.Encoding.GetEncoding(1252);
                 this.general_ticks = 0;
-                this.mystates = 0;
+                this.mystates = States.Idle;
                 // Placeholder shown when no port exists. Opening it fails inside openComPort and
                 // the error is written to the log box.
-                this.noPort = "NoPorts" + "";
+                this.noPort = "NoPorts";
                 this.comOpen = false;
                 this.status_clear = false;
                 this.status_tics = 0;
                 // Blanks the designer's initial "Com Port Closed" text.
                 this.showStatus("");
                 this.getPortNames();
-                bootloader tempLoader = new bootloader();
-
-                this.loader = tempLoader;
+                this.loader = new bootloader();
                 this.loader.debugOutLocal = this.debugOut;
                 this.LoadTime = System.DateTime.Now;
 
@@ -131,10 +129,9 @@ namespace winbootldr
             private void getPortNames()
             {
                 string[] names = System.IO.Ports.SerialPort.GetPortNames();
-                int numNames = names.Length;
                 // An empty ComboBox would make SelectedIndex = 0 throw, so the list always gets at
                 // least one item.
-                if (numNames == 0)
+                if (names.Length == 0)
                 {
                     comBox.Items.Add(this.noPort);
                 }
@@ -143,7 +140,7 @@ namespace winbootldr
                 // clear Items first or ports appear twice.
                 for (int i = 0; i < names.Length; i++)
                 {
-                    comBox.Items.Add((string)names.GetValue(i));
+                    comBox.Items.Add(names[i]);
                 }
                 comBox.SelectedIndex = 0;
                 comBox.Refresh();
@@ -155,14 +152,14 @@ namespace winbootldr
             /// </summary>
             private void dx()
             {
-                // `is` is false for null, so this logs only while a log stream is still held.
-                if (this.LogFileStream is StreamWriter)
+                // Logs only while a log stream is still held.
+                if (this.LogFileStream != null)
                 {
                     writeToDebugOutput("Application closing\r\n");
                 }
                 // Runs before base.Dispose, while debugOut still exists and its text can be saved.
                 WriteLogFile();
-                if (components is System.ComponentModel.IContainer)
+                if (components != null)
                 {
                     // components owns serialPort1 and toolTip1, so this also releases the serial
                     // port.
@@ -266,7 +263,6 @@ namespace winbootldr
             /// </summary>
             void doProgram() 
             {
-                string appendString;
                 System.DateTime StartTime = System.DateTime.Now;
                 // Only null is rejected here. Any non-null path, including one from the command
                 // line, goes on to the device.
@@ -287,8 +283,7 @@ namespace winbootldr
                 // Covers device read plus programming. TimeSpan prints as hh:mm:ss.fffffff, e.g.
                 // "Completed in 00:01:23.4560000s."
                 System.TimeSpan DiffTime = System.DateTime.Now - StartTime;
-                appendString = "Completed in " + DiffTime.ToString() + "s.";
-                this.writeToDebugOutput(appendString);
+                this.writeToDebugOutput("Completed in " + DiffTime.ToString() + "s.");
             }
 
             void programHexButton_Click(object sender, System.EventArgs e)
@@ -404,7 +399,7 @@ namespace winbootldr
                     try
                     {
                         //Close Log File FileStream
-                        if (this.LogFileStream is StreamWriter)
+                        if (this.LogFileStream != null)
                         {
                             this.LogFileStream.Close();
                         }
