@@ -148,9 +148,9 @@ namespace winbootldr
             }
 
             /// <summary>
-            /// Destructor thing for form.
+            /// Save the log and release the form's components.
             /// </summary>
-            private void dx()
+            private void cleanUp()
             {
                 // Logs only while a log stream is still held.
                 if (this.LogFileStream != null)
@@ -176,7 +176,7 @@ namespace winbootldr
                 {
                     try
                     {
-                        dx();
+                        cleanUp();
                     }
                     finally
                     {
@@ -351,7 +351,7 @@ namespace winbootldr
             {
                 // File.AppendText creates the file if needed, so each session adds to the end of
                 // one desktop file.
-                string this_out = System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory) +
+                string logFilePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory) +
                                   "\\FW_Update_Log.txt";
                 string LogData;
 
@@ -362,11 +362,11 @@ namespace winbootldr
 
                     // The snapshot above was taken first, so this and later messages are not
                     // written to the file.
-                    this.writeToDebugOutput("Opening log file: " + this_out);
+                    this.writeToDebugOutput("Opening log file: " + logFilePath);
                     try
                     {
                         //Create a new LogFile
-                        this.LogFileStream = System.IO.File.AppendText(this_out);
+                        this.LogFileStream = System.IO.File.AppendText(logFilePath);
                         // Each write reaches disk at once, so text written before a later failure
                         // is kept.
                         this.LogFileStream.AutoFlush = true;
@@ -403,7 +403,7 @@ namespace winbootldr
                         {
                             this.LogFileStream.Close();
                         }
-                        // Cleared so dx no longer sees a held stream.
+                        // Cleared so cleanUp no longer sees a held stream.
                         this.LogFileStream = null;
                     }
                     catch (Exception err)
@@ -411,7 +411,7 @@ namespace winbootldr
                         this.writeToDebugOutput("Exception while closing log file: " + err.Message + "\r\n");
                         return;
                     }
-                    this.writeToDebugOutput("Log file closed: " + this_out + "\r\n");
+                    this.writeToDebugOutput("Log file closed: " + logFilePath + "\r\n");
                 }
             }
 
